@@ -32,6 +32,7 @@ public class BuckRun : MonoBehaviour
     }
     public void Dead()
     {
+        isDead = true;
         agent.speed = 0;
         GetComponent<Rigidbody>().isKinematic = true;
         anim.GetComponent<Animator>().speed = 1.5f;

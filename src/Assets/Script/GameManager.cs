@@ -284,30 +284,30 @@ public class GameManager : MonoBehaviour
                 {
 
                     OnComplet();
-                    if (MenuManager.LevelNo == 1 || MenuManager.LevelNo == 2)
+                    if (MenuManager.LevelNo == 1)
                     {
                         PlayerPrefs.SetInt("L2", 1);
                     }
-                    else if (MenuManager.LevelNo == 2 || MenuManager.LevelNo == 3)
+                    else if (MenuManager.LevelNo == 2)
                     {
                         PlayerPrefs.SetInt("L3", 1);
                     }
-                    else if (MenuManager.LevelNo == 3 || MenuManager.LevelNo == 4)
+                    else if (MenuManager.LevelNo == 3)
                     {
                         PlayerPrefs.SetInt("L4", 1);
 
                     }
-                    else if (MenuManager.LevelNo == 4 || MenuManager.LevelNo == 5)
+                    else if (MenuManager.LevelNo == 4)
                     {
                         PlayerPrefs.SetInt("L5", 1);
 
                     }
-                    else if (MenuManager.LevelNo == 5 || MenuManager.LevelNo == 6)
+                    else if (MenuManager.LevelNo == 5)
                     {
                         PlayerPrefs.SetInt("L6", 1);
 
                     }
-                    else if (MenuManager.LevelNo == 6 || MenuManager.LevelNo >= 7)
+                    else if (MenuManager.LevelNo == 6)
                     {
                         PlayerPrefs.SetInt("L7", 1);
 
@@ -347,20 +347,20 @@ public class GameManager : MonoBehaviour
                 else if (totalTime > 0 && killed == NoOfDeer)
                 {
                     OnComplet();
-                    if (MenuManager.LevelNo == 6 || MenuManager.LevelNo >= 7)
+                    if (MenuManager.LevelNo == 6)
                     {
                         PlayerPrefs.SetInt("L7", 1);
                     }
-                    else if (MenuManager.LevelNo == 7 || MenuManager.LevelNo == 8)
+                    else if (MenuManager.LevelNo == 7)
                     {
                         PlayerPrefs.SetInt("L8", 1);
                     }
-                    else if (MenuManager.LevelNo == 8 || MenuManager.LevelNo == 9)
+                    else if (MenuManager.LevelNo == 8)
                     {
                         PlayerPrefs.SetInt("L9", 1);
 
                     }
-                    else if (MenuManager.LevelNo == 9 || MenuManager.LevelNo == 10)
+                    else if (MenuManager.LevelNo == 9)
                     {
                         PlayerPrefs.SetInt("L10", 1);
 
