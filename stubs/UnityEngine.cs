@@ -17,6 +17,7 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);
+        public override string ToString() => $"({x}, {y}, {z})";
         internal static Vector3 Cross(Vector3 a, Vector3 b) => new(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
     }
 
@@ -238,8 +239,14 @@ namespace UnityEngine
                 pending = null;
                 scenes.Find(s => s.name == activeScene).build();
             }
-            var behaviours = Active().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
-            foreach (var b in behaviours) if (b.gameObject.activeSelf && started.Add(b)) Send(b, "Start");
+            // Start runs once before a script's first Update, also for objects that another Start made.
+            List<MonoBehaviour> behaviours, fresh;
+            do
+            {
+                behaviours = Active().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+                fresh = behaviours.Where(b => !started.Contains(b)).ToList();
+                foreach (var b in fresh) if (b.gameObject.activeSelf && started.Add(b)) Send(b, "Start");
+            } while (fresh.Count > 0);
             foreach (var b in behaviours) Send(b, "Update");
             foreach (var o in Active().ToList()) o.GetComponent<NavMeshAgent>()?.Move(Step);
             foreach (var b in behaviours) Send(b, "LateUpdate");
