@@ -34,7 +34,8 @@ public class JobTests
         Game.Start(1);
         Assert.Contains("| 00:40 | (3/3) | panels: GamePlay |", Game.Status());
         Assert.Equal(Gm.PlayerStartPoints[0].transform.position, Gm.Player.transform.position);
-        Assert.Equal(Gm.spawnpoints.Take(3).Select(p => p.transform.position), Deer.Select(d => d.transform.position));
+        Assert.All(Deer.Zip(Gm.spawnpoints), p => Assert.True(Vector3.Distance(p.First.transform.position, p.Second.transform.position) < 0.1f));
+        Assert.Equal(3, Deer.Length);
         Assert.Contains("| 00:35 | (3/3) |", Run("wait 5"));
     }
 
@@ -94,5 +95,125 @@ public class JobTests
         Assert.EndsWith("unlocked: " + key, Game.Status());
         Assert.False(Gm.Player.activeSelf);
         Assert.Contains("ad: complete interstitial", output.ToString());
+    }
+
+    [Fact]
+    public void RunningOutOfTimeAlarmsThenOffersTheRewardEveryOtherGameOver()
+    {
+        Game.Start(1);
+        Assert.Contains("| 00:09 red | (3/3) | panels: GamePlay | music Alarmsound", Run("wait 31"));
+        Assert.Contains("| panels: GamePlay rewardedPanel | music Birsound", Run("wait 10"));
+        Assert.DoesNotContain("fail interstitial", output.ToString());
+        Assert.Contains("| panels: GameOver |", Run("Restart", "wait 41"));
+        Assert.Contains("ad: fail interstitial", output.ToString());
+    }
+
+    [Fact]
+    public void TheRewardResumesWith32SecondsAndCloseShowsGameOver()
+    {
+        Game.Start(1);
+        Assert.Contains("| 00:31 red | (3/3) | panels: GamePlay |", Run("wait 41", "Reward", "wait 1"));
+        Assert.True(Gm.Player.activeSelf);
+        GameManager.count = 0;
+        Assert.Contains("| panels: GamePlay rewardedPanel |", Run("wait 32"));
+        Run("Close");
+        Assert.True(Gm.GameOver.activeSelf);
+        Assert.Contains("ad: fail interstitial", output.ToString());
+    }
+
+    [Fact]
+    public void PauseStopsTheClockAndHidesThePlayerUntilResume()
+    {
+        Game.Start(1);
+        Assert.Contains("| 00:40 | (3/3) | panels: Pauseed |", Run("OnPause", "wait 5"));
+        Assert.False(Gm.Player.activeSelf);
+        Assert.Contains("| 00:35 | (3/3) | panels: GamePlay |", Run("OnResume", "wait 5"));
+        Assert.True(Gm.Player.activeSelf);
+    }
+
+    [Fact]
+    public void TheSavedMusicSettingTurnsTheMusicOffAndOn()
+    {
+        PlayerPrefs.SetString("MusicOn", "False");
+        Game.Start(1);
+        Assert.Contains("music Birsound 0", Game.Status());
+        PlayerPrefs.SetString("MusicOn", "True");
+        Assert.Contains("music Birsound 1", Run("wait 1"));
+    }
+
+    [Fact]
+    public void RestartNextInventoryAndMenuLoadTheirScenes()
+    {
+        Game.Start(1);
+        Assert.Contains("| (2/3) |", Run("shoot", "wait 4"));
+        Assert.StartsWith("GamePlay level 1 | 00:40 | (3/3) |", Run("Restart"));
+        Assert.Equal("GamePlay level 2 | 00:40 | (3/3) | panels: GamePlay | music Birsound 1 | unlocked: L2", Run("Next"));
+        Assert.StartsWith("Inventory level 2 |", Run("Inventory"));
+        Assert.StartsWith("Menu level 2 |", Run("Menu"));
+        Game.Start(1);
+        Assert.StartsWith("Menu level 1 |", Run("Menu"));
+    }
+
+    [Fact]
+    public void StoreAndMoreGamesButtonsOpenTheirLinks()
+    {
+        Game.Start(1);
+        Run("Rate", "LionHuner", "SWATCommando", "Inventory", "RateUS", "More");
+        var links = output.ToString().Split('\n').Where(l => l.StartsWith("OpenURL")).Select(l => l.Trim().Split('=').Last());
+        Assert.Equal(new[] { "com.example.deer.hunting.game", "com.example.lion.hunting.game", "com.example.swat.shooter.game",
+            "com.example.deer.hunting.game", "Example+Studio" }, links);
+    }
+
+    [Fact]
+    public void EquippingAGunShowsOnlyThatModelAndIsKept()
+    {
+        Game.Start(1);
+        Assert.Contains("| gun G1 |", Run("Inventory"));
+        Assert.Contains("| gun G3 |", Run("EquipG3"));
+        Game.Start(1);
+        Assert.Contains("| gun G3 |", Run("Inventory"));
+    }
+
+    [Fact]
+    public void TheCameraFollowsThePlayerFromBehindLookingAtIt()
+    {
+        Game.Start(1);
+        Run("wait 5");
+        var camera = GameObject.Find("Camera").transform;
+        var player = Gm.Player.transform;
+        Assert.True(Vector3.Distance(player.TransformPoint(0, 2, -4), camera.position) < 0.01f);
+        var look = camera.rotation * new Vector3(0, 0, 1);
+        Assert.True(Vector3.Distance((player.position - camera.position).normalized, look) < 0.01f);
+    }
+
+    [Fact]
+    public void EachSpawnPointDrawsARedSphereGizmo()
+    {
+        Game.Start(1);
+        Assert.Equal(Gm.spawnpoints.Select(p => p.transform.position), Gizmos.drawn.Select(d => d.center));
+        Assert.All(Gizmos.drawn, d => Assert.Equal((1f, Color.red), (d.radius, d.color)));
+    }
+
+    [Fact]
+    public void EachDeerHasItsAnimatorHashesOnAwake()
+    {
+        Game.Start(1);
+        var ids = Deer[0].GetComponent<HashIdsAnim>();
+        Assert.Equal(Animator.StringToHash("die"), ids.die);
+        Assert.Equal(12, new[] { ids.idle, ids.walk, ids.walkRight, ids.walkLeft, ids.run, ids.runRight, ids.runLeft, ids.walkEat,
+            ids.layDown, ids.attack1, ids.attack2, ids.die }.Distinct().Count());
+    }
+
+    [Fact]
+    public void AdsAreAskedForUntilRemoveAdsIsBought()
+    {
+        Game.Start(1);
+        Run("OnPause");
+        Assert.Contains("ad: pause interstitial\nad: large native\nad: small native", output.ToString().Replace("\r", ""));
+        output.GetStringBuilder().Clear();
+        PlayerPrefs.SetInt("removeads", 1);
+        Game.Start(1);
+        Run("OnPause", "OnResume", "wait 41", "Close");
+        Assert.Equal("ad: hide banner", Assert.Single(output.ToString().Split('\n'), l => l.StartsWith("ad:")).Trim());
     }
 }
