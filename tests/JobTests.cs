@@ -114,7 +114,7 @@ public class JobTests
         Game.Start(1);
         Assert.Contains("| 00:31 red | (3/3) | panels: GamePlay |", Run("wait 41", "Reward", "wait 1"));
         Assert.True(Gm.Player.activeSelf);
-        GameManager.count = 0;
+        GameManager.count = 0; // so the next game over is again one that offers the reward
         Assert.Contains("| panels: GamePlay rewardedPanel |", Run("wait 32"));
         Run("Close");
         Assert.True(Gm.GameOver.activeSelf);
