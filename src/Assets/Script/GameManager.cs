@@ -10,7 +10,7 @@ public class GameManager : MonoBehaviour
     public AudioClip Birsound;
     public AudioClip Alarmsound;
     bool alarm;
-    AudioSource AdSource;
+    AudioSource audioSource;
 
 
     public GameObject[] spawnpoints;
@@ -56,7 +56,7 @@ public class GameManager : MonoBehaviour
     void Start()
     {
         NotLoadRV = false;
-        AdSource = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
         networkPanel.SetActive(false);
         BuckL1 = (GameObject)Resources.Load("BuckL1", typeof(GameObject));
 
@@ -70,9 +70,9 @@ public class GameManager : MonoBehaviour
 
         Player = GameObject.FindGameObjectWithTag("Player");
 
-        AdSource.clip = Birsound;
-        AdSource.loop = true;
-        AdSource.Play();
+        audioSource.clip = Birsound;
+        audioSource.loop = true;
+        audioSource.Play();
         Player.gameObject.SetActive(true);
 
         totalTime = 30f;
@@ -258,9 +258,9 @@ public class GameManager : MonoBehaviour
                     if (alarm == false)
                     {
                         alarm = true;
-                        AdSource.clip = Alarmsound;
-                        AdSource.loop = true;
-                        AdSource.Play();
+                        audioSource.clip = Alarmsound;
+                        audioSource.loop = true;
+                        audioSource.Play();
                     }
 
 
@@ -414,9 +414,9 @@ public class GameManager : MonoBehaviour
     }
     public void OnGameOver()
     {
-        AdSource.clip = Birsound;
-        AdSource.loop = true;
-        AdSource.Play();
+        audioSource.clip = Birsound;
+        audioSource.loop = true;
+        audioSource.Play();
         alarm = false;
         GO = true;
         print(count % 2);
@@ -475,9 +475,9 @@ public class GameManager : MonoBehaviour
     }
     public void OnComplet()
     {
-        AdSource.clip = Birsound;
-        AdSource.loop = true;
-        AdSource.Play();
+        audioSource.clip = Birsound;
+        audioSource.loop = true;
+        audioSource.Play();
         alarm = false;
         GO = true;
         Loading.gameObject.SetActive(false);
