@@ -570,11 +570,10 @@ public class GameManager : MonoBehaviour
         Loading.gameObject.SetActive(true);
         MenuManager.LevelNo++;
         PlayerPrefs.SetInt("L" + MenuManager.LevelNo, 1);
-        Scene current = SceneManager.GetActiveScene();
 
         nextMissionBool = true;
 
-        SceneManager.LoadScene(current.name);
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
         Application.LoadLevel(1);
         if (PlayerPrefs.GetInt("removeads") == 0)
         {
