@@ -1,4 +1,4 @@
-// The start: plays Unity's part for the game's scripts. It builds the scenes in code, runs the engine
+// Plays Unity's part for the game's scripts. It builds the scenes in code, runs the engine
 // stand-in's frame loop, and turns typed commands into the shots and button presses a player makes.
 using System;
 using System.Globalization;

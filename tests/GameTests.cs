@@ -6,12 +6,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job of ../shared/JOBS.md through the example's own scenes, as a player would run it.
-public class JobTests
+// Plays the game through the example's own scenes and commands, as a player would.
+public class GameTests
 {
     readonly StringWriter output = new();
 
-    public JobTests()
+    public GameTests()
     {
         PlayerPrefs.DeleteAll();
         GameManager.count = 0;
